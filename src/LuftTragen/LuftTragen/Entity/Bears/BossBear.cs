@@ -1,0 +1,16 @@
+using LuftTragen.Managers;
+using LuftTragen.Managers.Misc;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+
+namespace LuftTragen.Entity.Bears
+{
+    class BossBear : Entity
+    {
+        public BossBear(Game game) : base(game)
+        {
+        }
+    }
+}

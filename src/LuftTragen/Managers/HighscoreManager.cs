@@ -1,0 +1,295 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using System.IO;
+
+
+namespace LuftTragen.Managers
+{
+    class HighscoreManager
+    {
+        private string path = "Bin\\highscore.ini";
+        private string Name = "";
+        
+        private string scoreString = "";
+        private int check;
+        public int score;
+        private string Accuracy = "";
+        private string BearsKilled = "";
+        private string SmartbombsLeftString = "";
+
+
+        private StringReader reader;
+        private Dictionary<string, Dictionary<string, string>> highscoreList;
+        private Dictionary<string, Dictionary<string, string>> checklist;
+        private Dictionary<string, string> holder;
+
+        public HighscoreManager()
+        {
+            if (Directory.Exists("Bin") == false)
+            {
+                Directory.CreateDirectory("Bin");
+            }
+            if (File.Exists(path) == false)
+            {
+                FileStream fs = null;
+                using (fs = File.Create(path))
+                {
+                    fs.Close();
+                    fs = null;
+                }
+                TextWriter textWriter = new StreamWriter(path);
+                {
+                    for (int i = 0; i < 11; i++)
+                    {
+                        textWriter.WriteLine("[" + i + "]");
+                        textWriter.WriteLine("name=");
+                        textWriter.WriteLine("score=");
+                        textWriter.WriteLine("accuracy=");
+                        textWriter.WriteLine("bearskilled=");
+                        textWriter.WriteLine("smartbombsleft=");
+                    }
+                    textWriter.Close();
+                    textWriter = null;
+                }
+            }
+        }
+
+        public void Initialize()
+        {
+            highscoreList = new Dictionary<string, Dictionary<string, string>>();
+            checklist = new Dictionary<string, Dictionary<string, string>>();
+            holder = new Dictionary<string, string>();
+        }
+
+        public void AddScore()
+        {
+            if (highscoreList.ContainsKey("11"))
+            {
+                highscoreList.Remove("11");
+            }
+            int finishCheck = 0;
+            foreach (KeyValuePair<string, Dictionary<string, string>> currentDictionary in highscoreList)
+            {
+                Convert.ToInt32(currentDictionary.Key);
+                checklist.Add(currentDictionary.Key, new Dictionary<string, string>());
+                foreach (KeyValuePair<string, Dictionary<string, string>> innerDictionary in checklist)
+                {
+                    string tmp = null;
+                    tmp = innerDictionary.Key.ToString();
+                    if (innerDictionary.Key == "score")
+                        holder.Add(Convert.ToString(currentDictionary.Key), Convert.ToString(innerDictionary.Value));
+                    if (checklist[tmp].Values.Count == 0)
+                    {
+                        int c = 0;
+                        string[] copyTo1 = new string[highscoreList[tmp].Values.Count];
+                        string[] copyTo2 = new string[highscoreList[tmp].Values.Count];
+                        highscoreList[tmp].Keys.CopyTo(copyTo1, c);
+                        highscoreList[tmp].Values.CopyTo(copyTo2, c);
+
+                        for (int i = 0; i < highscoreList[tmp].Values.Count; i++)
+                        {
+                            checklist[tmp].Add(copyTo1[i], copyTo2[i]);
+                        }
+                    }
+                }
+            }
+
+            if (highscoreList.Keys.Count != 0)
+            {
+                highscoreList.Clear();
+            }
+            string scoreKeyHolder = "";
+            int check1 = 0;
+            foreach (KeyValuePair<string, Dictionary<string, string>> checkerList in checklist)
+            {
+                int cu1;
+                int i1 = 0;
+                string[] copOne;
+                string[] copTwo;
+                int j;
+                int g;
+                string[] copyOne2;
+                string[] copyTwo2;
+                int h;
+                string[] copyOne3;
+                string[] copyTwo3;
+                int i3;
+                string[] copyOne4;
+                string[] copyTwo4;
+                int y;
+		
+                if (check1 == 0)
+                {
+                    scoreKeyHolder = checkerList.Key.ToString();
+                    check1++;
+                }
+                foreach (KeyValuePair<string, string> insideHolder in checkerList.Value)
+                {
+                    if (insideHolder.Key == "score")
+                    {
+                        holder.Add(checkerList.Key, insideHolder.Value);
+                        break;
+                    }
+                }
+                foreach (KeyValuePair<string, string> holderChecker in holder)
+                {
+                    if (highscoreList.ContainsKey(scoreKeyHolder) == false)
+                    {
+                        highscoreList.Add(scoreKeyHolder, new Dictionary<string, string>());
+                    }
+                    check = Convert.ToInt32(holderChecker.Value);
+                
+                    if (check > score)
+                    {
+                        copOne = new string[checklist[checkerList.Key].Values.Count];
+                        copTwo = new string[checklist[checkerList.Key].Values.Count];
+                        int c = 0;
+                        checklist[checkerList.Key].Keys.CopyTo(copOne, c);
+                        checklist[checkerList.Key].Values.CopyTo(copTwo, c);
+                        if (highscoreList[scoreKeyHolder].Values.Count == 0)
+                        {
+                            for (j = 0; j < checklist[checkerList.Key].Values.Count; j++)
+                            {
+                                highscoreList[scoreKeyHolder].Add(copOne[j], copTwo[j]);
+                            }
+                        }
+                    }
+                    else if (check < score)
+                    {
+                        if (finishCheck == 0)
+                        {
+                            highscoreList.Remove(checkerList.Key);
+                            highscoreList.Add(checkerList.Key, new Dictionary<string, string>());
+                            highscoreList[checkerList.Key].Add("name", Name);
+                            highscoreList[checkerList.Key].Add("score", scoreString);
+                            highscoreList[checkerList.Key].Add("accuracy", Accuracy + "%");
+                            highscoreList[checkerList.Key].Add("bearskilled", BearsKilled);
+                            highscoreList[checkerList.Key].Add("smartbombsleft", SmartbombsLeftString);
+
+                            finishCheck++;
+                            cu1 = Convert.ToInt32(scoreKeyHolder);
+                            cu1++;
+                            scoreKeyHolder = cu1.ToString();
+                            highscoreList.Add(scoreKeyHolder, new Dictionary<string, string>());
+                            copyOne2 = new string[checklist[checkerList.Key].Values.Count];
+                            copyTwo2 = new string[checklist[checkerList.Key].Values.Count];
+                            i1 = 0;
+                            checklist[checkerList.Key].Keys.CopyTo(copyOne2, i1);
+                            checklist[checkerList.Key].Values.CopyTo(copyTwo2, i1);
+                            for (h = 0; h < checklist[checkerList.Key].Values.Count; h++)
+                            {
+                                highscoreList[scoreKeyHolder].Add(copyOne2[h], copyTwo2[h]);
+                            }
+                        }
+                        else
+                        {
+                            copyOne2 = new string[checklist[checkerList.Key].Values.Count];
+                            copyTwo2 = new string[checklist[checkerList.Key].Values.Count];
+                            i1 = 0;
+                            checklist[checkerList.Key].Keys.CopyTo(copyOne2, i1);
+                            checklist[checkerList.Key].Values.CopyTo(copyTwo2, i1);
+                            if (highscoreList[scoreKeyHolder].Values.Count == 0)
+                            {
+                                for (g = 0; g < checklist[checkerList.Key].Values.Count; g++)
+                                {
+                                    highscoreList[scoreKeyHolder].Add(copyOne2[g], copyTwo2[g]);
+                                }
+                            }
+                        }
+                    }
+                    else if (check == score)
+                    {
+                        if (finishCheck == 0)
+                        {
+                            if (highscoreList.ContainsKey(scoreKeyHolder) == false)
+                            {
+                                highscoreList.Add(scoreKeyHolder, new Dictionary<string, string>());
+                            }
+                            highscoreList.Add(checkerList.Key, new Dictionary<string, string>());
+                            highscoreList[checkerList.Key].Add("name", Name);
+                            highscoreList[checkerList.Key].Add("score", scoreString);
+                            highscoreList[checkerList.Key].Add("accuracy", Accuracy + "%");
+                            highscoreList[checkerList.Key].Add("bearskilled", BearsKilled);
+                            highscoreList[checkerList.Key].Add("smartbombsleft", SmartbombsLeftString);
+                            
+                            finishCheck++;
+                            cu1 = Convert.ToInt32(scoreKeyHolder);
+                            cu1++;
+                            scoreKeyHolder = cu1.ToString();
+                            highscoreList.Add(scoreKeyHolder, new Dictionary<string, string>());
+                            copyOne3 = new string[checklist[checkerList.Key].Values.Count];
+                            copyTwo3 = new string[checklist[checkerList.Key].Values.Count];
+                            i1 = 0;
+                            checklist[checkerList.Key].Keys.CopyTo(copyOne3, i1);
+                            checklist[checkerList.Key].Values.CopyTo(copyTwo3, i1);
+                            for (i3 = 0; i3 < checklist[checkerList.Key].Values.Count; i3++)
+                            {
+                                highscoreList[scoreKeyHolder].Add(copyOne3[i3], copyTwo3[i3]);
+                            }
+                        }
+                        else
+                        {
+                            copyOne4 = new string[checklist[holderChecker.Key].Values.Count];
+                            copyTwo4 = new string[checklist[holderChecker.Key].Values.Count];
+                            i1 = 0;
+                            checklist[holderChecker.Key].Keys.CopyTo(copyOne4, i1);
+                            checklist[holderChecker.Key].Values.CopyTo(copyTwo4, i1);
+                            if (highscoreList[scoreKeyHolder].Values.Count == 0)
+                            {
+                                for (y = 0; y < checklist[holderChecker.Key].Values.Count; y++)
+                                {
+                                    highscoreList[scoreKeyHolder].Add(copyOne4[y], copyTwo4[y]);
+                                }
+                            }
+                        }
+                    }
+                }
+                cu1 = Convert.ToInt32(scoreKeyHolder);
+                cu1++;
+                scoreKeyHolder = cu1.ToString();
+            }
+        }
+
+        public void print(SpriteBatch spriteBatch, SpriteFont font)
+        {
+            string title = "Name        Score    Accuracy     Killed  Smartbombs Left";
+            Vector2 pos = new Vector2(120.0f, 100.0f);
+            spriteBatch.DrawString(font, title, new Vector2(150.0f, 80.0f), Color.White);
+            reader = new StringReader(path);
+            int check = 0;
+            try
+            {
+                using (StreamReader readFile = new StreamReader(path))
+                {
+                    Vector2 hold = pos;
+                    pos.Y += 30;
+                    foreach (KeyValuePair<string, Dictionary<string, string>> kvp in highscoreList)
+                    {
+                        spriteBatch.DrawString(font, kvp.Key, pos, Color.White);
+                        foreach (KeyValuePair<string, string> inner in kvp.Value)
+                        {
+                            check = 0;
+                            if (check == 0)
+                            {
+                                pos.X += 30;
+                                check++;
+                            }
+                            spriteBatch.DrawString(font, inner.Value, pos, Color.White);
+                            pos.X += 100;
+                        }
+                        pos.X = hold.X;
+                        pos.Y += 30;
+                    }
+                    pos.Y = hold.Y;
+                }
+                reader.Close();
+            }
+            catch
+            {
+                spriteBatch.DrawString(font, "No score found", pos, Color.White);
+            }
+        }
+    }
+}
