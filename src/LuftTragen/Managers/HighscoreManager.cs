@@ -10,14 +10,14 @@ namespace LuftTragen.Managers
     class HighscoreManager
     {
         private string path = "Bin\\highscore.ini";
-        private string Name = "";
+        public string Name = "";
         
-        private string scoreString = "";
+        public string scoreString = "";
         private int check;
         public int score;
-        private string Accuracy = "";
-        private string BearsKilled = "";
-        private string SmartbombsLeftString = "";
+        public string Accuracy = "";
+        public string BearsKilled = "";
+        public string SmartbombsLeftString = "";
 
 
         private StringReader reader;
@@ -45,7 +45,7 @@ namespace LuftTragen.Managers
                     {
                         textWriter.WriteLine("[" + i + "]");
                         textWriter.WriteLine("name=");
-                        textWriter.WriteLine("score=");
+                        textWriter.WriteLine("score=0");
                         textWriter.WriteLine("accuracy=");
                         textWriter.WriteLine("bearskilled=");
                         textWriter.WriteLine("smartbombsleft=");
@@ -58,9 +58,49 @@ namespace LuftTragen.Managers
 
         public void Initialize()
         {
-            highscoreList = new Dictionary<string, Dictionary<string, string>>();
+            highscoreList = read(path);
             checklist = new Dictionary<string, Dictionary<string, string>>();
             holder = new Dictionary<string, string>();
+        }
+
+        /// <summary>
+        /// reads a file of [section] and key=value lines
+        /// </summary>
+        public Dictionary<string, Dictionary<string, string>> read(string file)
+        {
+            Dictionary<string, Dictionary<string, string>> sections = new Dictionary<string, Dictionary<string, string>>();
+            string section = null;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                if (line.StartsWith("[") && line.EndsWith("]"))
+                {
+                    section = line.Substring(1, line.Length - 2);
+                    sections.Add(section, new Dictionary<string, string>());
+                }
+                else if (line != "")
+                {
+                    string[] keyvalue = line.Split(new char[] { '=' }, 2);
+                    sections[section].Add(keyvalue[0], keyvalue[1]);
+                }
+            }
+            return sections;
+        }
+
+        /// <summary>
+        /// writes the list to the file
+        /// </summary>
+        public void Save()
+        {
+            TextWriter textWriter = new StreamWriter(path);
+            foreach (KeyValuePair<string, Dictionary<string, string>> entry in highscoreList)
+            {
+                textWriter.WriteLine("[" + entry.Key + "]");
+                foreach (KeyValuePair<string, string> value in entry.Value)
+                {
+                    textWriter.WriteLine(value.Key + "=" + value.Value);
+                }
+            }
+            textWriter.Close();
         }
 
         public void AddScore()
@@ -207,6 +247,7 @@ namespace LuftTragen.Managers
                             {
                                 highscoreList.Add(scoreKeyHolder, new Dictionary<string, string>());
                             }
+                            highscoreList.Remove(checkerList.Key);
                             highscoreList.Add(checkerList.Key, new Dictionary<string, string>());
                             highscoreList[checkerList.Key].Add("name", Name);
                             highscoreList[checkerList.Key].Add("score", scoreString);
@@ -231,14 +272,14 @@ namespace LuftTragen.Managers
                         }
                         else
                         {
-                            copyOne4 = new string[checklist[holderChecker.Key].Values.Count];
-                            copyTwo4 = new string[checklist[holderChecker.Key].Values.Count];
+                            copyOne4 = new string[checklist[checkerList.Key].Values.Count];
+                            copyTwo4 = new string[checklist[checkerList.Key].Values.Count];
                             i1 = 0;
-                            checklist[holderChecker.Key].Keys.CopyTo(copyOne4, i1);
-                            checklist[holderChecker.Key].Values.CopyTo(copyTwo4, i1);
+                            checklist[checkerList.Key].Keys.CopyTo(copyOne4, i1);
+                            checklist[checkerList.Key].Values.CopyTo(copyTwo4, i1);
                             if (highscoreList[scoreKeyHolder].Values.Count == 0)
                             {
-                                for (y = 0; y < checklist[holderChecker.Key].Values.Count; y++)
+                                for (y = 0; y < checklist[checkerList.Key].Values.Count; y++)
                                 {
                                     highscoreList[scoreKeyHolder].Add(copyOne4[y], copyTwo4[y]);
                                 }

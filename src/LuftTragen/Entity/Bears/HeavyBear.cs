@@ -7,6 +7,10 @@ namespace LuftTragen.Entity.Bears
         public HeavyBear(Game game)
             : base(game)
         {
+            speed = 1f;
+            hitpoints = 4;
+            damage = 2;
+            load("Entitys\\Bears\\HeavyBear-sprite-sheet", 3);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
+using LuftTragen.Managers;
 using LuftTragen.Managers.Misc;
 using LuftTragen.Misc;
 
@@ -79,6 +80,71 @@ namespace LuftTragen.Entity
 
                 return new Rectangle(posX - (int)this.origin.X - (int)offset.X, posY - (int)this.origin.Y, this.animatedTextures[0].myTexture.Width / animatedTextures[0].framecount, this.animatedTextures[0].myTexture.Height);
             }
+        }
+
+        //loads the look of the bear, its walking animation, and puts the origin in the middle of a frame
+        protected void load(string asset, int frameCount)
+        {
+            AnimatedSprite walk = new AnimatedSprite(Vector2.Zero, 1f, 1f);
+            walk.Load(Game.Content, asset, frameCount, 4, true);
+            origin = new Vector2(walk.myTexture.Width / frameCount / 2, walk.myTexture.Height / 2);
+            walk.Origin = origin;
+            animatedTextures.Add(walk);
+            currentAnimatedTexture = walk;
+        }
+
+        //walks to the closest tile of the roof, stops there and hits it until it breaks, then goes for another
+        public void update(GameTime gameTime, TileManager skyscraper)
+        {
+            if (lastTileTarget == null || lastTileTarget.exist == false)
+            {
+                lastTileTarget = null;
+                movable = true;
+                foreach (Tile tile in skyscraper.TileArray)
+                {
+                    if (tile.exist == true && (lastTileTarget == null || Vector2.Distance(position, tile.position) < Vector2.Distance(position, lastTileTarget.position)))
+                    {
+                        lastTileTarget = tile;
+                    }
+                }
+                if (lastTileTarget == null)
+                {
+                    return;
+                }
+                targetPos = lastTileTarget.position;
+            }
+
+            if (movable == true)
+            {
+                Vector2 direction = targetPos - position;
+                if (direction.Length() <= origin.X + lastTileTarget.origin.X)
+                {
+                    movable = false;
+                    timer = 0;
+                }
+                else
+                {
+                    direction.Normalize();
+                    position += direction * speed;
+                }
+            }
+            else
+            {
+                timer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+                if (timer > attackColldown)
+                {
+                    timer = 0;
+                    lastTileTarget.hitpoints -= damage;
+                    lastTileTarget.check();
+                }
+            }
+
+            currentAnimatedTexture.UpdateFrame((float)gameTime.ElapsedGameTime.TotalSeconds);
+        }
+
+        public void draw(SpriteBatch spriteBatch)
+        {
+            currentAnimatedTexture.DrawFrame(spriteBatch, position, roation);
         }
 
     }

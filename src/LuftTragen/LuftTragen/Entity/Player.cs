@@ -311,6 +311,13 @@ namespace LuftTragen.Entity
                 weaponSwitch = true;
             }
 
+            //take the weapon that was switched to
+            if (weaponSwitch == true)
+            {
+                currentWeapon = weaponSwitchNumber;
+                weaponSwitch = false;
+            }
+
             if (state.IsKeyDown(Keys.Space) && bombs > 0 && oldState.IsKeyUp(Keys.Space))
             {
                 soundManager.playSoundEffect(2);

@@ -2,6 +2,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using LuftTragen.Managers;
+using LuftTragen.Misc;
 
 namespace LuftTragen.States
 {

@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Audio;
 using LuftTragen.Managers;
-using LuftTragen.Object;
+using LuftTragen.Managers.Misc;
 using LuftTragen.Entity;
 using System.IO;
 using LuftTragen.Misc;
@@ -182,7 +182,57 @@ namespace LuftTragen.States
 
                     }
             }
-            
+
+            if (pause == false)
+            {
+                //finish a reload after the weapon's reload time
+                if (player.isReloading == true)
+                {
+                    Weapons weapon = player.weaponList[player.currentWeapon];
+                    player.reloadStart += gameTime.ElapsedGameTime.TotalMilliseconds;
+                    if (player.reloadStart >= weapon.reloadTime)
+                    {
+                        weapon.ammo = weapon.maxammo;
+                        if (weapon.clips > 0)
+                        {
+                            weapon.clips--;
+                        }
+                        else if (weapon.extraclip > 0)
+                        {
+                            weapon.extraclip--;
+                        }
+                        player.isReloading = false;
+                    }
+                }
+
+                //move the bullets, a bullet that leaves the screen ends
+                foreach (Weapons weapon in player.weaponList)
+                {
+                    foreach (Bullet bullet in weapon.magazine)
+                    {
+                        bullet.update(gameTime, waveManager);
+                        if (!game.GraphicsDevice.Viewport.Bounds.Intersects(bullet.CollisionBox))
+                        {
+                            bullet.isAlive = false;
+                        }
+                    }
+                }
+
+                //the bears, the game ends when the last wave is cleared or the player has died
+                if (waveManager.update(gameTime, game, skyscraper, player) == true)
+                {
+                    save();
+                    nextState = "victoryState";
+                    changeState = true;
+                }
+                else if (player.isAlive == false && player.currentAnimatedTexture.Frame == player.currentAnimatedTexture.framecount - 1)
+                {
+                    save();
+                    nextState = "gameOverState";
+                    changeState = true;
+                }
+            }
+
             oldKState = kState;
             oldMState = mState;
 
@@ -204,7 +254,13 @@ namespace LuftTragen.States
                  
                }
 
-           
+              foreach (Entity.Entity bear in waveManager.waves[waveManager.currentWave].enemies)
+              {
+                  if (bear.isAlive == true)
+                  {
+                      bear.draw(spriteBatch);
+                  }
+              }
 
             
               foreach (Weapons tempGunz in player.weaponList)
@@ -355,8 +411,28 @@ namespace LuftTragen.States
 
         }
 
+        public override void UnloadContent()
+        {
+            soundManager.Unload();
+            base.UnloadContent();
+        }
+
+        //writes the game's figures for the highscores
         public void save()
        {
+            //no shots, no accuracy
+            int accuracy = 0;
+            if (player.shotsFired > 0)
+            {
+                accuracy = (int)player.Accuracy();
+            }
+
+            TextWriter tw = new StreamWriter(@"Bin\temp.ini");
+            tw.WriteLine("[game]");
+            tw.WriteLine("bearskilled=" + player.bearskilled);
+            tw.WriteLine("accuracy=" + accuracy);
+            tw.WriteLine("smartbombsleft=" + player.bombs);
+            tw.Close();
         }
 
     }

@@ -8,7 +8,10 @@ namespace LuftTragen.Entity.Bears
         
         public Bear(Game game):base(game)
         {
-            
+            speed = 1.5f;
+            hitpoints = 2;
+            damage = 1;
+            load("Entitys\\Bears\\Bear-sprite-sheet", 3);
         }
         
         }

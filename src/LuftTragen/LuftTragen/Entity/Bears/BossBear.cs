@@ -11,6 +11,10 @@ namespace LuftTragen.Entity.Bears
     {
         public BossBear(Game game) : base(game)
         {
+            speed = 0.8f;
+            hitpoints = 12;
+            damage = 2;
+            load("Entitys\\Bears\\BossBear-sprite-sheet", 3);
         }
     }
 }

@@ -2,7 +2,6 @@ using LuftTragen.Entity;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -15,7 +14,10 @@ namespace LuftTragen.Entity.Bears
         public FastBear(Game game)
             : base(game)
         {
-
+            speed = 2.5f;
+            hitpoints = 1;
+            damage = 1;
+            load("Entitys\\Bears\\FastBear-sprite-sheet", 3);
         }
     }
 }
