@@ -44,5 +44,44 @@ namespace LuftTragen.Tests
                 Assert.True(session.Exiting);
             }
         }
+
+        [Fact]
+        public void CreditsNextBackExitAndEsc()
+        {
+            using (Session session = new Session(Session.Settings()))
+            {
+                session.Click(640, 490);
+                CreditsState credits = Assert.IsType<CreditsState>(session.State);
+                session.Click(700, 670);
+                Assert.Equal(1, Session.Get<int>(credits, "whichBackground"));
+                session.Click(420, 670);
+                Assert.Equal(0, Session.Get<int>(credits, "whichBackground"));
+                session.Click(120, 670);
+                session.Frames(1);
+                Assert.IsType<MenuState>(session.State);
+
+                session.Click(640, 490);
+                session.Press(Keys.Escape);
+                Assert.IsType<MenuState>(session.State);
+            }
+        }
+
+        [Fact]
+        public void TheIntroEndsByItselfOrOnEscIntoAnUnpausedGame()
+        {
+            using (Session session = new Session(Session.Settings()))
+            {
+                session.Click(640, 250);
+                Assert.IsType<VideoState>(session.State);
+                session.Frames(30);
+                Assert.IsType<VideoState>(session.State);
+                session.Until(() => session.State is GameState, 5);
+
+                session.Restart();
+                GameState game = session.StartGame();
+                session.Frames(2);
+                Assert.False(Session.Get<bool>(game, "pause"));
+            }
+        }
     }
 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq.Expressions;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -20,7 +21,7 @@ namespace LuftTragen.Tests
         static uint buttons;
         static Session current;
 
-        public readonly Game1 Game;
+        public Game1 Game;
         public readonly string Folder;
         readonly string oldFolder;
 
@@ -56,7 +57,26 @@ namespace LuftTragen.Tests
             buttons = 0;
             current = this;
             Game = new Game1();
+            typeof(SoundEffect).GetMethod("PlatformInitialize", All).Invoke(null, null); //a game disposed before closed the sound
             Frames(2);
+        }
+
+        // the same folder, a new game: what a player sees at the next start
+        public void Restart()
+        {
+            Game.Dispose();
+            Game = new Game1();
+            typeof(SoundEffect).GetMethod("PlatformInitialize", All).Invoke(null, null); //a game disposed before closed the sound
+            Frames(2);
+        }
+
+        // Start on the menu, then Esc through the intro
+        public States.GameState StartGame()
+        {
+            Click(640, 250);
+            Press(Keys.Escape);
+            Frames(1);
+            return Assert.IsType<States.GameState>(State);
         }
 
         public static string[] Settings(bool fullscreen = false, float music = 1, float sound = 1, bool muteMusic = false, bool muteSound = false)
@@ -106,8 +126,7 @@ namespace LuftTragen.Tests
         {
             Point(x, y);
             Down(button);
-            buttons = 0;
-            Frames(1);
+            Up();
         }
 
         static List<Keys> PressedKeys => (List<Keys>)typeof(Keyboard).GetField("_keys", All).GetValue(null);
@@ -115,6 +134,19 @@ namespace LuftTragen.Tests
         public void Down(uint button = 1)
         {
             buttons = button;
+            Frames(1);
+        }
+
+        public void Up()
+        {
+            buttons = 0;
+            Frames(1);
+        }
+
+        public void Wheel(int change)
+        {
+            FieldInfo scroll = typeof(Mouse).GetField("ScrollY", All);
+            scroll.SetValue(null, (int)scroll.GetValue(null) + change);
             Frames(1);
         }
 

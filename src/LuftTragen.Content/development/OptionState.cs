@@ -265,7 +265,7 @@ namespace LuftTragen.States
                 if (minusMusicButton.isButtonPressed(mState, oldmState) &&
                     option.muteMusic == false)
                 {
-                    if (option.musicVolume <= 0.1F)
+                    if (option.musicVolume < 0.15F)
                     {
                         option.musicVolume = 0F;
                         option.Save();
@@ -275,7 +275,7 @@ namespace LuftTragen.States
                         option.musicVolume = 0F;
                         option.Save();
                     }
-                    else if (option.musicVolume >= 0.2F)
+                    else if (option.musicVolume >= 0.15F)
                     {
                         option.musicVolume = option.musicVolume - 0.1F;
                         option.Save();
@@ -302,7 +302,7 @@ namespace LuftTragen.States
                 if (minusSoundEffectButton.isButtonPressed(mState, oldmState) &&
                     option.muteSound == false)
                 {
-                    if (option.soundVolume <= 0.1F)
+                    if (option.soundVolume < 0.15F)
                     {
                         option.soundVolume = 0F;
                         option.Save();
@@ -312,7 +312,7 @@ namespace LuftTragen.States
                         option.soundVolume = 0F;
                         option.Save();
                     }
-                    else if (option.soundVolume >= 0.2F)
+                    else if (option.soundVolume >= 0.15F)
                     {
                         option.soundVolume = option.soundVolume - 0.1F;
                         option.Save();
