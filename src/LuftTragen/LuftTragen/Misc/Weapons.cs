@@ -28,7 +28,6 @@ namespace LuftTragen.Misc
             this.bulletTexture = bulletTexture;
             this.weaponImage = weaponImage;
             this.weapontype = weapontype;
-            extraclip = 0;
         }
 
         //directionToMouse points from the mouse to the player, so the bullet flies the other way

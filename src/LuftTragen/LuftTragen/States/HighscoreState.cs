@@ -23,7 +23,6 @@ namespace LuftTragen.States
 
         string oldState;
         bool newScore; //a finished game waits for the player's name
-        string name;
 
         public HighscoreState(Game game, string oldState)
             : base(game)
@@ -35,7 +34,6 @@ namespace LuftTragen.States
         {
             backButtonPos = new Vector2(100f, 650f);
             namePos = new Vector2(150f, 560f);
-            name = "";
 
             highscore = new HighscoreManager();
             highscore.Initialize();
@@ -81,17 +79,16 @@ namespace LuftTragen.States
                 {
                     if (oldKState.IsKeyUp(key))
                     {
-                        if (((key >= Keys.A && key <= Keys.Z) || (key >= Keys.D0 && key <= Keys.D9)) && name.Length < 10)
+                        if (((key >= Keys.A && key <= Keys.Z) || (key >= Keys.D0 && key <= Keys.D9)) && highscore.Name.Length < 10)
                         {
-                            name += (char)key;
+                            highscore.Name += (char)key;
                         }
-                        if (key == Keys.Back && name.Length > 0)
+                        if (key == Keys.Back && highscore.Name.Length > 0)
                         {
-                            name = name.Remove(name.Length - 1);
+                            highscore.Name = highscore.Name.Remove(highscore.Name.Length - 1);
                         }
                         if (key == Keys.Enter)
                         {
-                            highscore.Name = name;
                             highscore.AddScore();
                             highscore.Save();
                             newScore = false;
@@ -111,7 +108,7 @@ namespace LuftTragen.States
             highscore.print(spriteBatch, font);
             if (newScore == true)
             {
-                spriteBatch.DrawString(font, "Score: " + highscore.scoreString + "   Name: " + name + "_   (Enter)", namePos, Color.White);
+                spriteBatch.DrawString(font, "Score: " + highscore.scoreString + "   Name: " + highscore.Name + "_   (Enter)", namePos, Color.White);
             }
             backButton.Draw(spriteBatch);
             spriteBatch.Draw(cursur, new Vector2(mState.X, mState.Y), Color.White);

@@ -13,50 +13,35 @@ namespace LuftTragen.Managers.Options
         /// </summary>
         public void MuteMusic()
         {
-            if (optionManager.options["sound"]["muteMusic"] == "false")
-            {
-                if (optionManager.muteMusic == true)
-                {
-                    optionManager.options["sound"]["muteMusic"] = "true";
-                    optionManager.oldMusicVolume = optionManager.musicVolume;
-                    optionManager.musicVolume = 0;
-                    optionManager.Save();
-                }
-            }
-            if (optionManager.options["sound"]["muteMusic"] == "true")
-            {
-                if (optionManager.muteMusic == false)
-                {
-                    optionManager.options["sound"]["muteMusic"] = "false";
-                    optionManager.musicVolume = optionManager.oldMusicVolume;
-                    optionManager.Save();
-                }
-            }
+            mute("muteMusic", optionManager.muteMusic, ref optionManager.musicVolume, ref optionManager.oldMusicVolume);
         }
         /// <summary>
         /// Mutes the sound effects: keeps their volume in oldSoundVolume, or brings it back when unmuted
         /// </summary>
         public void MuteSound()
         {
-            if (optionManager.options["sound"]["muteSound"] == "false")
+            mute("muteSound", optionManager.muteSound, ref optionManager.soundVolume, ref optionManager.oldSoundVolume);
+        }
+        /// <summary>
+        /// Saves the flag when it differs from the saved one, else it's only the first read of the file
+        /// </summary>
+        private void mute(string flag, bool muted, ref float volume, ref float oldVolume)
+        {
+            if (optionManager.options["sound"][flag] == muted.ToString().ToLower())
             {
-                if (optionManager.muteSound == true)
-                {
-                    optionManager.options["sound"]["muteSound"] = "true";
-                    optionManager.oldSoundVolume = optionManager.soundVolume;
-                    optionManager.soundVolume = 0;
-                    optionManager.Save();
-                }
+                return;
             }
-            if (optionManager.options["sound"]["muteSound"] == "true")
+            if (muted == true)
             {
-                if (optionManager.muteSound == false)
-                {
-                    optionManager.options["sound"]["muteSound"] = "false";
-                    optionManager.soundVolume = optionManager.oldSoundVolume;
-                    optionManager.Save();
-                }
+                oldVolume = volume;
+                volume = 0;
             }
+            else
+            {
+                volume = oldVolume;
+            }
+            optionManager.options["sound"][flag] = muted.ToString().ToLower();
+            optionManager.Save();
         }
     }
 }
