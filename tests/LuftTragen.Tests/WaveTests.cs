@@ -78,6 +78,7 @@ namespace LuftTragen.Tests
                 Assert.Equal(1, player.newWeapon);
                 Assert.Equal(30, player.weaponList[1].ammo);
                 Assert.Equal(0, player.weaponList[2].ammo);
+                session.Until(() => Session.Get<int>(player, "smartBombRun") == 0, 3);
                 session.Frames(1);
                 Assert.Equal(7, waves.waves[1].enemies.Count);
 

@@ -337,6 +337,8 @@ namespace LuftTragen.Entity
 
             if (smartBombRun != 0)
                 animatedSmartBombFirst.UpdateFrame(0.2f);
+            if (smartBombRun == 1)
+                animatedSmartBombSecond.UpdateFrame(0.2f);
 
             rec = new Rectangle((int)position.X - (int)origin.X + 10, (int)position.Y - (int)origin.Y + 10, currentTexture.Width - 20, currentTexture.Height - 20);
 
