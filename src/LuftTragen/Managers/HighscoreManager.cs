@@ -33,11 +33,9 @@ namespace LuftTragen.Managers
             }
             if (File.Exists(path) == false)
             {
-                FileStream fs = null;
-                using (fs = File.Create(path))
+                using (FileStream fs = File.Create(path))
                 {
                     fs.Close();
-                    fs = null;
                 }
                 TextWriter textWriter = new StreamWriter(path);
                 {
@@ -51,7 +49,6 @@ namespace LuftTragen.Managers
                         textWriter.WriteLine("smartbombsleft=");
                     }
                     textWriter.Close();
-                    textWriter = null;
                 }
             }
         }
@@ -116,21 +113,19 @@ namespace LuftTragen.Managers
                 checklist.Add(currentDictionary.Key, new Dictionary<string, string>());
                 foreach (KeyValuePair<string, Dictionary<string, string>> innerDictionary in checklist)
                 {
-                    string tmp = null;
-                    tmp = innerDictionary.Key.ToString();
+                    string tmp = innerDictionary.Key;
                     if (innerDictionary.Key == "score")
-                        holder.Add(Convert.ToString(currentDictionary.Key), Convert.ToString(innerDictionary.Value));
+                        holder.Add(currentDictionary.Key, Convert.ToString(innerDictionary.Value));
                     if (checklist[tmp].Values.Count == 0)
                     {
-                        int c = 0;
-                        string[] copyTo1 = new string[highscoreList[tmp].Values.Count];
-                        string[] copyTo2 = new string[highscoreList[tmp].Values.Count];
-                        highscoreList[tmp].Keys.CopyTo(copyTo1, c);
-                        highscoreList[tmp].Values.CopyTo(copyTo2, c);
+                        string[] keys = new string[highscoreList[tmp].Values.Count];
+                        string[] values = new string[highscoreList[tmp].Values.Count];
+                        highscoreList[tmp].Keys.CopyTo(keys, 0);
+                        highscoreList[tmp].Values.CopyTo(values, 0);
 
                         for (int i = 0; i < highscoreList[tmp].Values.Count; i++)
                         {
-                            checklist[tmp].Add(copyTo1[i], copyTo2[i]);
+                            checklist[tmp].Add(keys[i], values[i]);
                         }
                     }
                 }
@@ -144,25 +139,9 @@ namespace LuftTragen.Managers
             int check1 = 0;
             foreach (KeyValuePair<string, Dictionary<string, string>> checkerList in checklist)
             {
-                int cu1;
-                int i1 = 0;
-                string[] copOne;
-                string[] copTwo;
-                int j;
-                int g;
-                string[] copyOne2;
-                string[] copyTwo2;
-                int h;
-                string[] copyOne3;
-                string[] copyTwo3;
-                int i3;
-                string[] copyOne4;
-                string[] copyTwo4;
-                int y;
-		
                 if (check1 == 0)
                 {
-                    scoreKeyHolder = checkerList.Key.ToString();
+                    scoreKeyHolder = checkerList.Key;
                     check1++;
                 }
                 foreach (KeyValuePair<string, string> insideHolder in checkerList.Value)
@@ -183,16 +162,15 @@ namespace LuftTragen.Managers
                 
                     if (check > score)
                     {
-                        copOne = new string[checklist[checkerList.Key].Values.Count];
-                        copTwo = new string[checklist[checkerList.Key].Values.Count];
-                        int c = 0;
-                        checklist[checkerList.Key].Keys.CopyTo(copOne, c);
-                        checklist[checkerList.Key].Values.CopyTo(copTwo, c);
+                        string[] keys = new string[checklist[checkerList.Key].Values.Count];
+                        string[] values = new string[checklist[checkerList.Key].Values.Count];
+                        checklist[checkerList.Key].Keys.CopyTo(keys, 0);
+                        checklist[checkerList.Key].Values.CopyTo(values, 0);
                         if (highscoreList[scoreKeyHolder].Values.Count == 0)
                         {
-                            for (j = 0; j < checklist[checkerList.Key].Values.Count; j++)
+                            for (int i = 0; i < checklist[checkerList.Key].Values.Count; i++)
                             {
-                                highscoreList[scoreKeyHolder].Add(copOne[j], copTwo[j]);
+                                highscoreList[scoreKeyHolder].Add(keys[i], values[i]);
                             }
                         }
                     }
@@ -209,32 +187,28 @@ namespace LuftTragen.Managers
                             highscoreList[checkerList.Key].Add("smartbombsleft", SmartbombsLeftString);
 
                             finishCheck++;
-                            cu1 = Convert.ToInt32(scoreKeyHolder);
-                            cu1++;
-                            scoreKeyHolder = cu1.ToString();
+                            scoreKeyHolder = (Convert.ToInt32(scoreKeyHolder) + 1).ToString();
                             highscoreList.Add(scoreKeyHolder, new Dictionary<string, string>());
-                            copyOne2 = new string[checklist[checkerList.Key].Values.Count];
-                            copyTwo2 = new string[checklist[checkerList.Key].Values.Count];
-                            i1 = 0;
-                            checklist[checkerList.Key].Keys.CopyTo(copyOne2, i1);
-                            checklist[checkerList.Key].Values.CopyTo(copyTwo2, i1);
-                            for (h = 0; h < checklist[checkerList.Key].Values.Count; h++)
+                            string[] keys = new string[checklist[checkerList.Key].Values.Count];
+                            string[] values = new string[checklist[checkerList.Key].Values.Count];
+                            checklist[checkerList.Key].Keys.CopyTo(keys, 0);
+                            checklist[checkerList.Key].Values.CopyTo(values, 0);
+                            for (int i = 0; i < checklist[checkerList.Key].Values.Count; i++)
                             {
-                                highscoreList[scoreKeyHolder].Add(copyOne2[h], copyTwo2[h]);
+                                highscoreList[scoreKeyHolder].Add(keys[i], values[i]);
                             }
                         }
                         else
                         {
-                            copyOne2 = new string[checklist[checkerList.Key].Values.Count];
-                            copyTwo2 = new string[checklist[checkerList.Key].Values.Count];
-                            i1 = 0;
-                            checklist[checkerList.Key].Keys.CopyTo(copyOne2, i1);
-                            checklist[checkerList.Key].Values.CopyTo(copyTwo2, i1);
+                            string[] keys = new string[checklist[checkerList.Key].Values.Count];
+                            string[] values = new string[checklist[checkerList.Key].Values.Count];
+                            checklist[checkerList.Key].Keys.CopyTo(keys, 0);
+                            checklist[checkerList.Key].Values.CopyTo(values, 0);
                             if (highscoreList[scoreKeyHolder].Values.Count == 0)
                             {
-                                for (g = 0; g < checklist[checkerList.Key].Values.Count; g++)
+                                for (int i = 0; i < checklist[checkerList.Key].Values.Count; i++)
                                 {
-                                    highscoreList[scoreKeyHolder].Add(copyOne2[g], copyTwo2[g]);
+                                    highscoreList[scoreKeyHolder].Add(keys[i], values[i]);
                                 }
                             }
                         }
@@ -256,40 +230,34 @@ namespace LuftTragen.Managers
                             highscoreList[checkerList.Key].Add("smartbombsleft", SmartbombsLeftString);
                             
                             finishCheck++;
-                            cu1 = Convert.ToInt32(scoreKeyHolder);
-                            cu1++;
-                            scoreKeyHolder = cu1.ToString();
+                            scoreKeyHolder = (Convert.ToInt32(scoreKeyHolder) + 1).ToString();
                             highscoreList.Add(scoreKeyHolder, new Dictionary<string, string>());
-                            copyOne3 = new string[checklist[checkerList.Key].Values.Count];
-                            copyTwo3 = new string[checklist[checkerList.Key].Values.Count];
-                            i1 = 0;
-                            checklist[checkerList.Key].Keys.CopyTo(copyOne3, i1);
-                            checklist[checkerList.Key].Values.CopyTo(copyTwo3, i1);
-                            for (i3 = 0; i3 < checklist[checkerList.Key].Values.Count; i3++)
+                            string[] keys = new string[checklist[checkerList.Key].Values.Count];
+                            string[] values = new string[checklist[checkerList.Key].Values.Count];
+                            checklist[checkerList.Key].Keys.CopyTo(keys, 0);
+                            checklist[checkerList.Key].Values.CopyTo(values, 0);
+                            for (int i = 0; i < checklist[checkerList.Key].Values.Count; i++)
                             {
-                                highscoreList[scoreKeyHolder].Add(copyOne3[i3], copyTwo3[i3]);
+                                highscoreList[scoreKeyHolder].Add(keys[i], values[i]);
                             }
                         }
                         else
                         {
-                            copyOne4 = new string[checklist[checkerList.Key].Values.Count];
-                            copyTwo4 = new string[checklist[checkerList.Key].Values.Count];
-                            i1 = 0;
-                            checklist[checkerList.Key].Keys.CopyTo(copyOne4, i1);
-                            checklist[checkerList.Key].Values.CopyTo(copyTwo4, i1);
+                            string[] keys = new string[checklist[checkerList.Key].Values.Count];
+                            string[] values = new string[checklist[checkerList.Key].Values.Count];
+                            checklist[checkerList.Key].Keys.CopyTo(keys, 0);
+                            checklist[checkerList.Key].Values.CopyTo(values, 0);
                             if (highscoreList[scoreKeyHolder].Values.Count == 0)
                             {
-                                for (y = 0; y < checklist[checkerList.Key].Values.Count; y++)
+                                for (int i = 0; i < checklist[checkerList.Key].Values.Count; i++)
                                 {
-                                    highscoreList[scoreKeyHolder].Add(copyOne4[y], copyTwo4[y]);
+                                    highscoreList[scoreKeyHolder].Add(keys[i], values[i]);
                                 }
                             }
                         }
                     }
                 }
-                cu1 = Convert.ToInt32(scoreKeyHolder);
-                cu1++;
-                scoreKeyHolder = cu1.ToString();
+                scoreKeyHolder = (Convert.ToInt32(scoreKeyHolder) + 1).ToString();
             }
         }
 
@@ -299,7 +267,6 @@ namespace LuftTragen.Managers
             Vector2 pos = new Vector2(120.0f, 100.0f);
             spriteBatch.DrawString(font, title, new Vector2(150.0f, 80.0f), Color.White);
             reader = new StringReader(path);
-            int check = 0;
             try
             {
                 using (StreamReader readFile = new StreamReader(path))
@@ -311,12 +278,7 @@ namespace LuftTragen.Managers
                         spriteBatch.DrawString(font, kvp.Key, pos, Color.White);
                         foreach (KeyValuePair<string, string> inner in kvp.Value)
                         {
-                            check = 0;
-                            if (check == 0)
-                            {
-                                pos.X += 30;
-                                check++;
-                            }
+                            pos.X += 30;
                             spriteBatch.DrawString(font, inner.Value, pos, Color.White);
                             pos.X += 100;
                         }
