@@ -133,23 +133,14 @@ namespace LuftTragen.Entity
                 }
             }
 
-            Tile[,] TileArray = Skyscraper.TileArray;
-            int arraySize1 = TileArray.GetUpperBound(0);
-            int arraySize2 = TileArray.GetUpperBound(1);
-
-            for (int i = TileArray.GetLowerBound(0); i <= arraySize1; i++)
+            foreach (Tile value in Skyscraper.TileArray)
             {
-                for (int j = TileArray.GetLowerBound(1); j <= arraySize2; j++)
+                if (value.texture != null)
                 {
-                    Tile value = TileArray[i, j];
-
-                    if (value.texture != null)
+                    rec = new Rectangle((int)position.X - (int)origin.X + 10, (int)position.Y - (int)origin.Y + 10, currentTexture.Width - 20, currentTexture.Height - 20);
+                    if (value.tileRec.Intersects(rec) && value.exist == false)
                     {
-                        rec = new Rectangle((int)position.X - (int)origin.X + 10, (int)position.Y - (int)origin.Y + 10, currentTexture.Width - 20, currentTexture.Height - 20);
-                        if (value.tileRec.Intersects(rec) && value.exist == false)
-                        {
-                            position = temp;
-                        }
+                        position = temp;
                     }
                 }
             }
@@ -269,7 +260,7 @@ namespace LuftTragen.Entity
                         weaponSwitchNumber--;
                         if (weaponSwitchNumber == -1)
                         {
-                            weaponSwitchNumber = 3;
+                            weaponSwitchNumber = weaponList.Length - 1;
                         }
                         testWeapon = weaponList[weaponSwitchNumber];
                         if (testWeapon.ammo > 0 || testWeapon.clips != 0 || testWeapon.extraclip > 0)
@@ -283,7 +274,7 @@ namespace LuftTragen.Entity
                     while (!weaponSwitch)
                     {
                         weaponSwitchNumber++;
-                        if (weaponSwitchNumber == 4)
+                        if (weaponSwitchNumber == weaponList.Length)
                         {
                             weaponSwitchNumber = 0;
                         }
@@ -342,23 +333,14 @@ namespace LuftTragen.Entity
 
             rec = new Rectangle((int)position.X - (int)origin.X + 10, (int)position.Y - (int)origin.Y + 10, currentTexture.Width - 20, currentTexture.Height - 20);
 
-            Tile[,] skyscraper = Skyscraper.TileArray;
-            int arraySkySize1 = skyscraper.GetUpperBound(0);
-            int arraySkySize2 = skyscraper.GetUpperBound(1);
-
-            for (int i = skyscraper.GetLowerBound(0); i <= arraySkySize1; i++)
+            foreach (Tile tile in Skyscraper.TileArray)
             {
-                for (int j = skyscraper.GetLowerBound(1); j <= arraySkySize2; j++)
+                if (tile.tileRec.Intersects(rec))
                 {
-                    Tile tile = skyscraper[i, j];
-
-                    if (tile.tileRec.Intersects(rec))
+                    tile.check();
+                    if (!tile.exist)
                     {
-                        tile.check();
-                        if (!tile.exist)
-                        {
-                            isAlive = false;
-                        }
+                        isAlive = false;
                     }
                 }
             }
@@ -407,7 +389,7 @@ namespace LuftTragen.Entity
 
         public float Accuracy()
         {
-            accuracy = (float)shotsHit / (float)shotsFired;
+            accuracy = (float)shotsHit / shotsFired;
             return accuracy*100;
         }
 
