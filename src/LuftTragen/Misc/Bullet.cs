@@ -143,7 +143,7 @@ namespace LuftTragen.Misc
                             rndValue = rnd.Next(bearIndex.Length);
                         }
 
-                        int j = bearIndex[rndValue]; ;
+                        int j = bearIndex[rndValue];
 
                         ThisBear = WaveManager.waves[WaveManager.currentWave].enemies[j];
                         ThisBear.marked = true; // this bear will now be targeted by the bazooka bullets
@@ -156,9 +156,8 @@ namespace LuftTragen.Misc
 
                         WaveManager.waves[WaveManager.currentWave].enemies[j] = ThisBear;
 
-                        Vector2 holderVec = new Vector2(ThisBear.position.X, ThisBear.position.Y);
-                        Vector2 magnitude = pos - holderVec;
-                        rotation = (float)Math.Atan2((double)magnitude.Y, (double)magnitude.X);
+                        Vector2 magnitude = pos - ThisBear.position;
+                        rotation = (float)Math.Atan2(magnitude.Y, magnitude.X);
 
                     }
                 }

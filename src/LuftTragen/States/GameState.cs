@@ -265,32 +265,14 @@ namespace LuftTragen.States
             
               foreach (Weapons tempGunz in player.weaponList)
               {
-
-                  int i =0;
-
-                 
-                  
-                  
                      foreach (Bullet tempBullet in tempGunz.magazine)
                      {
-                         if (tempGunz.magazine[i] != null && tempBullet.isAlive == true)
+                         if (tempBullet != null && tempBullet.isAlive == true)
                          {
-                             Vector2 mouse = new Vector2(mState.X, mState.Y);
-                            Vector2 magnitude = player.position - mouse;
-                           float rotation = (float)Math.Atan2((double)magnitude.Y, (double)magnitude.X);
-                           Vector2 holderVec = new Vector2((float)(tempGunz.magazine[i].texture.Width / 2), (float)(tempGunz.magazine[i].texture.Height / 2));
-                           
-                         
-                             tempGunz.magazine[i].animatedTexture.Origin = holderVec;
-                             tempGunz.magazine[i].animatedTexture.DrawFrame(spriteBatch, tempGunz.magazine[i].pos, tempBullet.rotation);
-
+                             tempBullet.animatedTexture.Origin = new Vector2(tempBullet.texture.Width / 2, tempBullet.texture.Height / 2);
+                             tempBullet.animatedTexture.DrawFrame(spriteBatch, tempBullet.pos, tempBullet.rotation);
                          }
-              
-
-                            i++;
-                         
                     }
-                     i = 0;
               }  
 
              {
@@ -303,20 +285,12 @@ namespace LuftTragen.States
                  if (player.bazookaShot == true)
                  {
                      Weapons refrens = player.weaponList[3];
-                     int i = 0;
-
-                     foreach (Bullet bellet in refrens.magazine)
-                     {
-                         i++;
-                     }
-
-                     i -= 1;
-                     magnitude = (player.position - refrens.magazine[i].pos);
+                     magnitude = player.position - refrens.magazine[refrens.magazine.Count - 1].pos;
                     
 
                      if (pause == false)
                      {
-                         rotation = (float)Math.Atan2((double)magnitude.Y, (double)magnitude.X);
+                         rotation = (float)Math.Atan2(magnitude.Y, magnitude.X);
                      }
                   
 
@@ -336,7 +310,7 @@ namespace LuftTragen.States
 
                      if (pause == false)
                      {
-                         rotation = (float)Math.Atan2((double)magnitude.Y, (double)magnitude.X);
+                         rotation = (float)Math.Atan2(magnitude.Y, magnitude.X);
                      }
                  }
 
