@@ -14,7 +14,7 @@ namespace LuftTragen.Managers
     class OptionManager
     {
         //Options
-        private LuftTragen.Managers.Options.Graphics graphicOptions;
+        private Graphics graphicOptions;
         private Sound soundOptions;
 
         public Dictionary<string, Dictionary<string, string>> options;
@@ -42,13 +42,10 @@ namespace LuftTragen.Managers
             }
             if (!File.Exists(path))
             {
-                FileStream s=null;
-                using (s = File.Create(path))
+                using (FileStream s = File.Create(path))
                 {
 
                 }
-                s.Close();
-                s = null;
                 TextWriter tw = new StreamWriter(path);
                 tw.WriteLine("[graphics]");
                 tw.WriteLine("fullscreen=true");
@@ -62,7 +59,6 @@ namespace LuftTragen.Managers
                 tw.WriteLine("muteMusic=false");
                 tw.WriteLine("muteSound=false");
                 tw.Close();
-                tw = null;
             }
         }
         /// <summary>
@@ -105,7 +101,6 @@ namespace LuftTragen.Managers
             {
                 //clear it out
                 options.Clear();
-                options = null;
                 //and create new
                 options = new Dictionary<string, Dictionary<string, string>>();
             }

@@ -24,7 +24,7 @@ namespace LuftTragen.Misc
             Depth = depth;
         }
 
-        public void Load(Microsoft.Xna.Framework.Content.ContentManager content, string asset, int frameCount, int framesPerSec, bool looped)
+        public void Load(ContentManager content, string asset, int frameCount, int framesPerSec, bool looped)
         {
             framecount = frameCount;
             myTexture = content.Load<Texture2D>(asset);

@@ -1,15 +1,9 @@
 using System.Collections.Generic;
-using LuftTragen.Entity;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
-using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Media;
-using LuftTragen.Entity.Bears;
 using LuftTragen.Misc;
 using LuftTragen.Managers;
-using LuftTragen.States;
 
 namespace LuftTragen.States
 {
@@ -74,18 +68,18 @@ namespace LuftTragen.States
             musicVolumeBarPos = new Vector2(512, 549);
             soundVolumeBarPos = new Vector2(345, 549);
 
-            fullscreenCheckedButtonPos = new Vector2(200, (float) 75);
-            fullscreenTextPos = new Vector2(290, (float) 95);
-            musicOnButtonPos = new Vector2(200, (float) 150);
-            musicTextPos = new Vector2(290, (float) 170);
+            fullscreenCheckedButtonPos = new Vector2(200, 75);
+            fullscreenTextPos = new Vector2(290, 95);
+            musicOnButtonPos = new Vector2(200, 150);
+            musicTextPos = new Vector2(290, 170);
             effectTextPos = new Vector2(290, 248);
             effectOnButtonPos = new Vector2(200, 225);
-            effectOffButtonPos = new Vector2(130, (float)598);
-            backButtonPos = new Vector2(235, (float) 400);
-            plusSoundEffectPos = new Vector2(130, (float) 520);
-            plusMusicPos = new Vector2(931, (float) 520);
-            minusSoundEffectPos = new Vector2(130, (float) 598);
-            minusMusicPos = new Vector2(931, (float) 598);
+            effectOffButtonPos = new Vector2(130, 598);
+            backButtonPos = new Vector2(235, 400);
+            plusSoundEffectPos = new Vector2(130, 520);
+            plusMusicPos = new Vector2(931, 520);
+            minusSoundEffectPos = new Vector2(130, 598);
+            minusMusicPos = new Vector2(931, 598);
 
             base.Initialize();
         }
@@ -182,15 +176,9 @@ namespace LuftTragen.States
             mState = Mouse.GetState();
             keyState = Keyboard.GetState();
 
-                float ft = 0F;
-                howMenyFilled = 0;
-                ft = (option.musicVolume * 10) + 0.01F;
-                howMenyFilled = (int)ft;
+                howMenyFilled = (int)((option.musicVolume * 10) + 0.01F);
 
-                float fe = 0F;
-                howMenyFilledEffect = 0;
-                fe = (option.soundVolume * 10) + 0.01F;
-                howMenyFilledEffect = (int)fe;
+                howMenyFilledEffect = (int)((option.soundVolume * 10) + 0.01F);
 
                 if (keyState.IsKeyDown(Keys.Escape))
                 {

@@ -1,9 +1,4 @@
-using LuftTragen.Managers;
-using LuftTragen.Managers.Misc;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Input;
 
 namespace LuftTragen.Entity.Bears
 {

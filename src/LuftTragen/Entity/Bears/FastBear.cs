@@ -1,11 +1,4 @@
-using LuftTragen.Entity;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
-using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Media;
-using LuftTragen.Entity.Bears;
 
 namespace LuftTragen.Entity.Bears
 {
